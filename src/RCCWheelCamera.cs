@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members; adding it changes nothing at runtime.
+/// </summary>
+public class RCCWheelCamera : MonoBehaviour {
+	
+	
+}
