@@ -97,7 +97,7 @@ public class HealthScript : MonoBehaviour
 
             else
             {
-                if (currentHealth / startingHealth <= 0.4)
+                if (currentHealth / startingHealth <= 0.4f)
                     SmokeParticle.SetActive(true);
 
             }
