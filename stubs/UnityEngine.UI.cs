@@ -5,9 +5,7 @@ public class Image : Behaviour {
 	public float fillAmount = 1f;
 }
 
-public class Text : Behaviour {
-	public string text;
-}
+public class Text : Behaviour { }
 
 // A button's click is the host calling the method the scene wires to it.
 public class Button : Behaviour {

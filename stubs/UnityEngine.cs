@@ -112,9 +112,7 @@ public class Component : Object {
 	internal bool awoken, started;
 
 	public Transform transform { get { return gameObject.transform; } }
-	public string tag { get { return gameObject.tag; } }
 	public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
-	public bool CompareTag (string value) { return gameObject.CompareTag (value); }
 
 	internal void Call (string methodName, params object[] args) {
 		try {
@@ -228,7 +226,7 @@ public static class Input {
 }
 
 public static class Time {
-	public static float deltaTime, time;
+	public static float deltaTime;
 }
 
 public static class Debug {
@@ -273,7 +271,6 @@ public static class Engine {
 		scenes = buildList.ToList ();
 		clock = frame = active = 0;
 		pending = -1;
-		Time.time = 0;
 		Input.released.Clear ();
 		PlayerPrefs.floats.Clear ();
 		Gizmos.cubes.Clear ();
@@ -316,7 +313,6 @@ public static class Engine {
 		frame++;
 		clock += dt;
 		Time.deltaTime = dt;
-		Time.time = (float)clock;
 		for (var wake = Live (); wake.Any (b => !b.awoken); wake = Live ())
 			foreach (var b in wake.Where (b => !b.awoken)) {
 				b.awoken = true;
