@@ -78,13 +78,14 @@ public class HomeScreenTests {
 		Assert.False (menu.unlockPanel.activeSelf);
 		next.OnLockedPressed ();
 		Assert.True (menu.unlockPanel.activeSelf);
+		menu.OnUnlockNoPressed ();
+		Assert.False (menu.unlockPanel.activeSelf);
+		Assert.True (next.gameObject.activeSelf);
+		Assert.Equal (3, Constant.currentLevel);
+		next.OnLockedPressed ();
 		menu.OnUnlockYesPressed ();
 		Assert.Equal (4, Constant.currentLevel);
 		Assert.False (menu.unlockPanel.activeSelf || next.gameObject.activeSelf);
-		far.OnLockedPressed ();
-		menu.OnUnlockNoPressed ();
-		Assert.False (menu.unlockPanel.activeSelf);
-		Assert.Equal (4, Constant.currentLevel);
 	}
 
 	// Medium locks follow NumberOfLeveUnlock below level 20 and high ones below 30, then
