@@ -43,7 +43,7 @@ public class HealthScript : MonoBehaviour
 
             // Disabling this component at the end of the block makes this run once per enemy, so
             // the wave counter drops only once.
-            if (currentHealth < 0 && gameObject.GetComponent<HealthScript>().enabled)
+            if (currentHealth <= 0 && gameObject.GetComponent<HealthScript>().enabled)
             {
                 // LevelBaseTask watches this counter to end the wave when it reaches zero.
                 Constant.EnemyTaskLevelBase--;
@@ -78,7 +78,7 @@ public class HealthScript : MonoBehaviour
                   
             }
 
-            if (currentHealth < 0)
+            if (currentHealth <= 0)
             {
 
                 if (Application.loadedLevelName == Constant.GameplayScreen)
@@ -116,8 +116,8 @@ public class HealthScript : MonoBehaviour
     /// </summary>
     IEnumerator HideCar()
     {
-        // Skipped when health was already reset, so the wreck is only shown for a real kill.
-        if (currentHealth < 0)
+        // Only a kill (health at zero or below) swaps in the wreck.
+        if (currentHealth <= 0)
         {
             currentHealth = 0;
             NotDestroyedObjects.SetActive(false);

@@ -133,7 +133,7 @@ public class GameplayTests {
 
 	// Job 7
 	[Fact]
-	public void EnemyBelowZeroCountsOnceAndLeavesAWreck () {
+	public void EnemyAtZeroCountsOnceAndLeavesAWreck () {
 		Host.Open ("GameplayScreen");
 		Host.Gameplay ();
 		var enemy = Car ("Enemy");
@@ -144,7 +144,8 @@ public class GameplayTests {
 		Assert.False (enemy.SmokeParticle.activeSelf);
 		enemy.Damage (25);
 		Assert.True (enemy.SmokeParticle.activeSelf);
-		enemy.Damage (60);
+		enemy.Damage (50);
+		Assert.Equal (1, Constant.EnemyTaskLevelBase);
 		enemy.Damage (10);
 		Assert.Equal (1, Constant.EnemyTaskLevelBase);
 		Assert.False (enemy.HealthBar.activeSelf || enemy.Wheel.activeSelf || enemy.enabled);
@@ -159,14 +160,14 @@ public class GameplayTests {
 
 	// Job 8
 	[Fact]
-	public void PlayerBelowZeroOpensTheFailedDialogOnceAndKeepsTheWreck () {
+	public void PlayerAtZeroOpensTheFailedDialogOnceAndKeepsTheWreck () {
 		Host.Open ("GameplayScreen");
 		Host.Gameplay ();
 		Engine.Step ();
 		player.Damage (60);
 		Assert.Equal (0.4f, hud.HealthBar.fillAmount, 4);
 		Assert.True (player.SmokeParticle.activeSelf);
-		player.Damage (50);
+		player.Damage (40);
 		Assert.True (hud.FailedPanel.activeSelf);
 		hud.FailedPanel.SetActive (false);
 		player.Damage (5);
