@@ -6,7 +6,6 @@ using static Scenes;
 
 public class GameplayTests {
 
-	// Job 4
 	[Fact]
 	public void PlayLoadsTheChosenLevelThroughTheLoadingScene () {
 		Host.Open (("HomeScreen", () => Menu ()), ("LoadingScreen", Scenes.Loading), ("GameplayScreen", Host.Gameplay));
@@ -44,7 +43,6 @@ public class GameplayTests {
 		return task;
 	}
 
-	// Job 5
 	[Fact]
 	public void ClearedWavesPlayTheGarageSceneThenTheLastOpensTheCompleteDialog () {
 		var task = Waves (2);
@@ -96,7 +94,6 @@ public class GameplayTests {
 		Assert.Equal (wave3, task.carsWave3 [0].activeSelf);
 	}
 
-	// Job 6
 	[Fact]
 	public void FreeModeCyclesWavesAndBringsInTwoEnemiesAfterTheGarage () {
 		Host.Open ("GameplayScreen");
@@ -131,7 +128,6 @@ public class GameplayTests {
 		}
 	}
 
-	// Job 7
 	[Fact]
 	public void EnemyAtZeroCountsOnceAndLeavesAWreck () {
 		Host.Open ("GameplayScreen");
@@ -158,7 +154,6 @@ public class GameplayTests {
 		Assert.False (enemy.gameObject);
 	}
 
-	// Job 8
 	[Fact]
 	public void PlayerAtZeroOpensTheFailedDialogOnceAndKeepsTheWreck () {
 		Host.Open ("GameplayScreen");
@@ -187,7 +182,6 @@ public class GameplayTests {
 		Assert.False (player.gameObject);
 	}
 
-	// Job 9
 	[Fact]
 	public void RespawnHealAndBackCamera () {
 		Host.Open ("GameplayScreen");
@@ -218,7 +212,6 @@ public class GameplayTests {
 		Assert.True (player.GetComponent<RadarSystem> ().enabled);
 	}
 
-	// Job 10
 	[Fact]
 	public void PropsDamageCarsAndBreak () {
 		Host.Open ("GameplayScreen");
@@ -247,7 +240,6 @@ public class GameplayTests {
 		Assert.Equal (90, player.currentHealth);
 	}
 
-	// Job 11
 	[Fact]
 	public void PlayTimeIsAddedToTheSavedScoreAndPostedOnce () {
 		Host.Open ("GameplayScreen");

@@ -18,7 +18,6 @@ public class HomeScreenTests {
 		return controller;
 	}
 
-	// Job 1
 	[Fact]
 	public void OpenLevelButtonChoosesTheLevelAndOpensTheVehiclePanel () {
 		Host.Open ("HomeScreen");
@@ -62,7 +61,6 @@ public class HomeScreenTests {
 		return controller;
 	}
 
-	// Job 2
 	[Fact]
 	public void NextLevelLockOffersTheUnlockAndYesOpensIt () {
 		Host.Open ("HomeScreen");
@@ -121,7 +119,6 @@ public class HomeScreenTests {
 		Assert.Equal (current + 1, locked.level);
 	}
 
-	// Job 3
 	[Fact]
 	public void FirstCrashStopsTheCarAndTurnsTheCameraThreeSecondsLater () {
 		Host.Open ("HomeScreen");
@@ -154,7 +151,6 @@ public class HomeScreenTests {
 		Assert.Equal (intro.AnotherCar.transform.position, Camera.main.transform.position);
 	}
 
-	// Job 12
 	[Fact]
 	public void ReleasingRReloadsTheSceneOnce () {
 		GameObject made = null;
@@ -171,7 +167,6 @@ public class HomeScreenTests {
 		Assert.Same (first, made);
 	}
 
-	// Job 13
 	[Fact]
 	public void HideDeactivatesTheObjectAndStopsItsScripts () {
 		Host.Open ("HomeScreen");
@@ -183,7 +178,6 @@ public class HomeScreenTests {
 		Assert.Equal (0.1f, timer.countUp, 4);
 	}
 
-	// Job 14
 	[Fact]
 	public void EachBrakeZoneIsDrawnAsATranslucentRedCubeInItsOwnSpace () {
 		Host.Open ("Track");
