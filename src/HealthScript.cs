@@ -14,7 +14,7 @@ public class HealthScript : MonoBehaviour
 
     public GameObject BackCameraObject;
     private bool isBackCameraOn;
-    Vector3 pos;
+    Vector3 barScale;
 
     bool show_fail_once = false;
 
@@ -36,10 +36,10 @@ public class HealthScript : MonoBehaviour
         ///.....enemy_health
         if(gameObject.tag=="Enemy"){
             
-            pos = HealthBar.transform.localScale;
+            barScale = HealthBar.transform.localScale;
             // The bar is scaled on z by the health fraction, e.g. 25 of 100 gives 0.25.
-            pos.z = currentHealth / startingHealth;
-            HealthBar.transform.localScale = pos;
+            barScale.z = currentHealth / startingHealth;
+            HealthBar.transform.localScale = barScale;
 
             // Disabling this component at the end of the block makes this run once per enemy, so
             // the wave counter drops only once.
@@ -125,7 +125,7 @@ public class HealthScript : MonoBehaviour
             destroyedObjects.SetActive(true);
         }
         yield return new WaitForSeconds(3);
-        if (Application.loadedLevelName == Constant.HomeScreen || gameObject.gameObject.CompareTag("Enemy"))
+        if (Application.loadedLevelName == Constant.HomeScreen || gameObject.CompareTag("Enemy"))
         {
             Destroy(gameObject);
 

@@ -15,7 +15,7 @@ public class LevelLoader : MonoBehaviour {
 
 		}
 		// Selected_Level is 1-based; it must lie from 1 to levelsArray.Length.
-		Instantiate (levelsArray[Constant.Selected_Level-1], new Vector3 (0, 0, 0), Quaternion.identity);
+		Instantiate (levelsArray[Constant.Selected_Level-1], Vector3.zero, Quaternion.identity);
 
 	}
 
